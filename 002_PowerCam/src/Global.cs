@@ -1261,6 +1261,12 @@ namespace PowerCam
             }
         }
 
+        public static bool InitProjectFolder(ref bool isProjUpgraded)
+        {
+            // A folder without project.fsp is a new project, made from the installed default.fsp.
+            return InitProjectFolder(!System.IO.File.Exists(ProjectFolder + "\\" + "project.fsp"), ref isProjUpgraded);
+        }
+
         public static bool InitProjectFolder(bool isNewProject, ref bool isProjUpgraded)
         {
             isProjUpgraded = false;
@@ -1313,7 +1319,8 @@ namespace PowerCam
                         FsDeleteFolder(SingleProjectFile + RECORD_TMP_FOLDER);
                     }
                 }
-                else
+                // A project made before its first recording has no media file to read back yet.
+                else if (System.IO.File.Exists(SingleProjectFile))
                 {
                     retInt = FsApi.GetExtendDataFromProject(SingleProjectFile, ProjectFolder + "\\" + "project.fsp", ProjectFolder + "\\cursor.gif", ProjectFolder + "\\photo.gif", ProjectFolder + "\\inteIndex.txt");
                     if (retInt == -1)
@@ -1607,7 +1614,7 @@ namespace PowerCam
                 {
                     FsRegistry.SaveSetting("tokens\\PowerPoint", "recording", "1");
                     FsRegistry.SaveSetting("tokens\\PowerPoint", "touchtime", Environment.TickCount.ToString());
-                    FsRegistry.SaveSetting("tokens\\PowerPoint", "project", Global.SingleProjectFile);
+                    FsRegistry.SaveSetting("tokens\\PowerPoint", "project", Global.ProjectFolder);
                 }
                 /* End Start FsEncoder SDK for project recording */
 

@@ -53,6 +53,8 @@ namespace PowerCamPPT
         private bool ShowExpire = false;
         private int ExpireDate;
 
+        private PowerCam.KeyboardHook KeyHook;
+
         public Connect()
         {
         }
@@ -181,7 +183,9 @@ namespace PowerCamPPT
             PowerCam.Global.Fsp.Comments = GetSldAbstract("comments");
             PowerCam.Global.Fsp.Keywords = GetSldAbstract("keywords");
 
-            PowerCam.Global.Fsp.Save("");
+            // The media file carries its own copy of the project, which the next command reads
+            // back, so the copy is renewed with the saved project.
+            PowerCam.Global.FspSaveInSingleProj();
         }
 
         private void PptApp_SlideShowNextSlide(PowerPoint.SlideShowWindow Wn)
@@ -467,6 +471,64 @@ namespace PowerCamPPT
         }
 
         //Implementation of the required methods for IDTExtensibility2
+        public void OnConnection(object application, Extensibility.ext_ConnectMode connectMode, object addInInst, ref System.Array custom)
+        {
+            LogAppend("OnConnection Add-in is loading.");
+            PptApp = (PowerPoint.Application)application;
+            PptApp.SlideShowBegin += new PowerPoint.EApplication_SlideShowBeginEventHandler(PptApp_SlideShowBegin);
+            PptApp.SlideShowNextSlide += new PowerPoint.EApplication_SlideShowNextSlideEventHandler(PptApp_SlideShowNextSlide);
+            PptApp.SlideShowEnd += new PowerPoint.EApplication_SlideShowEndEventHandler(PptApp_SlideShowEnd);
+            PptApp.PresentationOpen += new PowerPoint.EApplication_PresentationOpenEventHandler(PptApp_PresentationOpen);
+            PptApp.PresentationClose += new PowerPoint.EApplication_PresentationCloseEventHandler(PptApp_PresentationClose);
+            PptApp.WindowActivate += new PowerPoint.EApplication_WindowActivateEventHandler(PptApp_WindowActivateEventHandler);
+
+            // The prepare timer gives the first slide time to show before recording starts; the
+            // low-volume timer samples about ten times a second; the touch timer refreshes the
+            // recording heartbeat well inside IsAppTouching's 60 seconds.
+            tmrPrepareAndRecord = new System.Windows.Forms.Timer();
+            tmrPrepareAndRecord.Interval = 1000;
+            tmrPrepareAndRecord.Tick += new EventHandler(tmrPrepareAndRecord_Tick);
+            tmrSwitchPenColor = new System.Windows.Forms.Timer();
+            tmrSwitchPenColor.Interval = 100;
+            tmrSwitchPenColor.Tick += new EventHandler(tmrSwitchPenColor_Tick);
+            tmrLowVolTest = new System.Windows.Forms.Timer();
+            tmrLowVolTest.Interval = 100;
+            tmrLowVolTest.Tick += new EventHandler(tmrLowVolTest_Tick);
+            tmrTouch = new System.Windows.Forms.Timer();
+            tmrTouch.Interval = 5000;
+            tmrTouch.Tick += new EventHandler(tmrTouch_Tick);
+            tmrTouch.Enabled = true;
+
+            PowerCam.Global.Recorder = "PPT";
+            PowerCam.Global.PowerCamInit();
+            PowerCam.Global.F12Stop = new PowerCam.HotkeyAction(F12Stop);
+            PowerCam.Global.F8SwitchPenColor = new PowerCam.HotkeyAction(F8SwitchPenColor);
+            PowerCam.Global.LMB_Drawing = new PowerCam.HotkeyAction(LMB_Drawing);
+            PowerCam.Global.IsSlideShowRunning = new PowerCam.JudgingDelegate(IsSlideShowRunning);
+            // GetChangeResVisible compares against the monitor's maximum and recommended sizes.
+            PowerCam.Global.GetScrnInfo(IntPtr.Zero);
+
+            KeyHook = new PowerCam.KeyboardHook();
+            KeyHook.KeyUp += new KeyEventHandler(KeyHook_KeyUp);
+            KeyHook.Start();
+
+            // The evaluation notice in Record() is shown once per session, in its last days.
+            this.ExpireDate = PowerCam.Register.CheckExpireDate();
+            this.ShowExpire = true;
+            PowerCam.Global.IsExpired = (this.ExpireDate == -1);
+
+            string conPath;
+            conPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\Microsoft\\Office\\PowerPoint.officeUI";
+            if (System.IO.File.Exists(conPath))
+            {
+                SymeRex.AddIn.SetPowerPointQat(conPath);
+            }
+
+            // Keeps the system and the display awake while the add-in is loaded; OnDisconnection
+            // releases it.
+            PowerCam.WinApi.SetThreadExecutionState(PowerCam.EXECUTION_STATE.ES_CONTINUOUS | PowerCam.EXECUTION_STATE.ES_SYSTEM_REQUIRED | PowerCam.EXECUTION_STATE.ES_DISPLAY_REQUIRED);
+        }
+
         public void OnDisconnection(Extensibility.ext_DisconnectMode disconnectMode, ref System.Array custom)
         {
             LogAppend("OnDisconnection Add-in is shutting down.");
@@ -475,7 +537,10 @@ namespace PowerCamPPT
             // Removes this add-in's Quick Access Toolbar entry from the per-user PowerPoint UI
             // file on disconnect.
             conPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\Microsoft\\Office\\PowerPoint.officeUI";
-            SymeRex.AddIn.RemovePowerPointQat(conPath);
+            if (System.IO.File.Exists(conPath))
+            {
+                SymeRex.AddIn.RemovePowerPointQat(conPath);
+            }
 
             // ES_CONTINUOUS on its own clears any earlier display or system-required request, so
             // the machine may sleep again.
@@ -539,7 +604,7 @@ namespace PowerCamPPT
         {
             // The change-resolution button is hidden only when the maximum, the recommended and
             // the current screen size all agree in both width and height.
-            if ((PowerCam.Global.ScrnInfo.maxWidth == PowerCam.Global.ScrnInfo.rcmdWidth) && (PowerCam.Global.ScrnInfo.maxWidth == PowerCam.Global.GetScrnWidth()) && (PowerCam.Global.ScrnInfo.maxHeight == PowerCam.Global.ScrnInfo.rcmdHeight) && (PowerCam.Global.ScrnInfo.maxHeight == PowerCam.Global.GetScrnHeight()))
+            if ((PowerCam.Global.ScrnInfo.maxWidth == PowerCam.Global.ScrnInfo.rcmdWidth) && (PowerCam.Global.ScrnInfo.maxWidth == PowerCam.Global.GetScrnWidth(IntPtr.Zero)) && (PowerCam.Global.ScrnInfo.maxHeight == PowerCam.Global.ScrnInfo.rcmdHeight) && (PowerCam.Global.ScrnInfo.maxHeight == PowerCam.Global.GetScrnHeight(IntPtr.Zero)))
             {
                 return false;
             }
@@ -1242,7 +1307,7 @@ namespace PowerCamPPT
 
         private void ChangeRes()
         {
-            PowerCam.Global.GetScrnInfo();
+            PowerCam.Global.GetScrnInfo(IntPtr.Zero);
             PowerCam.frmChangeRes frmObj = new PowerCam.frmChangeRes();
             frmObj.ShowDialog();
         }
@@ -1488,7 +1553,7 @@ namespace PowerCamPPT
                 return false;
             }
 
-            if (!PowerCam.Global.InitEncoder())
+            if (!PowerCam.Global.InitEncoder(PresWn.Left, PresWn.Top))
             {
                 return false;
             }
@@ -1690,7 +1755,10 @@ namespace PowerCamPPT
             // The project folder is the presentation path with its extension changed, so
             // C:\talks\intro.pptx maps to C:\talks\intro.fsp.
             PowerCam.Global.ProjectFolder = Path.ChangeExtension(pptPath, "fsp");
-            PowerCam.Global.RestoreIfBakExists(PowerCam.Global.ProjectFolder);
+            // The media file inside the folder is the single project file that Global reads.
+            PowerCam.Global.SingleProjectFolder = PowerCam.Global.ProjectFolder;
+            PowerCam.Global.SingleProjectFile = PowerCam.Global.ProjectFolder + "\\media.fs";
+            PowerCam.Global.RestoreIfBakExists(PowerCam.Global.SingleProjectFile, PowerCam.Global.ProjectFolder);
             return true;
         }
 
