@@ -256,7 +256,24 @@ namespace PowerCamPPT.Tests
             }
         }
 
+        // A media file of the SDK stand-in's format (stubs/win32/fsencoder.c) with one key frame.
+        public void WriteMedia(int lengthMs, int width, int height, int freeTag = 0)
+        {
+            Directory.CreateDirectory(Folder);
+            using (BinaryWriter w = new BinaryWriter(File.Create(Media)))
+            {
+                w.Write(new byte[] { (byte)'F', (byte)'S', (byte)'S', (byte)'T' });
+                foreach (int v in new[] { 1, lengthMs, width, height, freeTag, 1, 0, width, height, -1, -1, -1, -1 })
+                {
+                    w.Write(v);
+                }
+            }
+        }
+
         [DllImport("libwin32stub.so")]
         public static extern void StubSetScreen(int width, int height, int bitsPerPixel);
+
+        [DllImport("libwin32stub.so")]
+        public static extern int StubDrawing();
     }
 }

@@ -543,6 +543,12 @@ int EndDraw(void)
     return 1;
 }
 
+/* Not of the SDK: lets the tests see whether a pen stroke is being drawn */
+int StubDrawing(void)
+{
+    return drawing;
+}
+
 /* Attribute 0 = PenColor */
 int SetPenAttr(int attr, int value)
 {
