@@ -384,7 +384,8 @@ void mouse_event(long flags, long dx, long dy, long data, long extra)
 
 /* ---- Low-level keyboard hooks (WH_KEYBOARD_LL = 13) ---- */
 
-static struct { intptr_t handle; HOOKPROC proc; } hooks[16];
+#define MAXHOOKS 256    /* every loaded add-in keeps its hook for the life of the process */
+static struct { intptr_t handle; HOOKPROC proc; } hooks[MAXHOOKS];
 static int nhooks;
 static intptr_t next_hook = 0x5000;
 
@@ -394,7 +395,7 @@ intptr_t SetWindowsHookEx(int id, HOOKPROC proc, intptr_t module, unsigned threa
     if (id != 13 || !proc)
         return 0;
     pthread_mutex_lock(&lock);
-    if (nhooks < 16) {
+    if (nhooks < MAXHOOKS) {
         handle = ++next_hook;
         hooks[nhooks].handle = handle;
         hooks[nhooks++].proc = proc;
@@ -429,7 +430,7 @@ intptr_t CallNextHookEx(intptr_t handle, int code, intptr_t wparam, intptr_t lpa
 int StubKey(int vk, int down)
 {
     KBDLLHOOKSTRUCT kb = { (unsigned)vk, 0, down ? 0 : 0x80, (unsigned)stub_ticks(), 0 };
-    HOOKPROC procs[16];
+    HOOKPROC procs[MAXHOOKS];
     int i, n, swallowed = 0;
     pthread_mutex_lock(&lock);
     n = nhooks;
