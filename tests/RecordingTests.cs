@@ -100,8 +100,16 @@ namespace PowerCamPPT.Tests
                         Assert.Contains(d.Seen, s => s.StartsWith("frmVolSetting"));
                     }
                     Assert.Null(h.App.Show);
+                    // An unsaved presentation: the show starts, then recording is refused and it ends.
+                    System.IO.File.Delete(h.Deck);
+                    using (Dialogs d = Dialogs.Accept())
+                    {
+                        h.Click("rec");
+                        Assert.True(Ui.Wait(() => d.Saw("save the presentation")));
+                        Assert.True(Ui.Wait(() => h.App.Show == null));
+                    }
                     Assert.False(Global.IsRecording);
-                    Assert.False(System.IO.File.Exists(h.Media));
+                    Assert.False(System.IO.Directory.Exists(h.Folder));
                 }
             });
         }

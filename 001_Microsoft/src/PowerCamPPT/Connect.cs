@@ -512,10 +512,10 @@ namespace PowerCamPPT
             KeyHook.KeyUp += new KeyEventHandler(KeyHook_KeyUp);
             KeyHook.Start();
 
-            // The evaluation notice in Record() is shown once per session, in its last days.
+            // The evaluation notice in Record() is shown once per session, in its last days;
+            // CheckExpireDate also sets Global.IsExpired.
             this.ExpireDate = PowerCam.Register.CheckExpireDate();
             this.ShowExpire = true;
-            PowerCam.Global.IsExpired = (this.ExpireDate == -1);
 
             string conPath;
             conPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\Microsoft\\Office\\PowerPoint.officeUI";
