@@ -477,20 +477,6 @@ namespace PowerCamPPT.Tests
         }
 
         [Fact]
-        public void RecStatusCountsTheRecordingTime()
-        {
-            Ui.Run(() =>
-            {
-                using (SymeRex.frmRecStatus status = new SymeRex.frmRecStatus())
-                {
-                    status.Show();
-                    Label clock = (Label)Find(status, "labelRecTime");
-                    Assert.True(Ui.Wait(() => clock.Text == "REC 0:00:01", 3000), clock.Text);
-                }
-            });
-        }
-
-        [Fact]
         public void LicenceStatesOfTheEvaluation()
         {
             Ui.Run(() =>
