@@ -32,7 +32,7 @@ namespace PowerCamPPT.Tests
                         h.Click("mnuEdit");
                         h.Click("mnuAdvEdit");
                     }
-                    Assert.Equal(new[] { "fseditor.exe " + h.Folder + "\\project.fsp", "fsAdvEditor.exe " + h.Folder + "\\project.fsp" }, Logged());
+                    Assert.Equal(new[] { "fseditor.exe " + Quoted(h.Folder + "\\project.fsp"), "fsAdvEditor.exe " + Quoted(h.Folder + "\\project.fsp") }, Logged());
                 }
             });
         }
@@ -51,7 +51,7 @@ namespace PowerCamPPT.Tests
                     {
                         h.Click(id);
                     }
-                    Assert.Equal(new[] { "upload", "compress", "music", "ytupload" }.Select(verb => "fsTool.exe " + verb + " " + h.Folder), Logged());
+                    Assert.Equal(new[] { "upload", "compress", "music", "ytupload" }.Select(verb => "fsTool.exe " + verb + " " + Quoted(h.Folder)), Logged());
                     Assert.All(d.Seen, s => Assert.StartsWith("frmExecCmd|", s));
                 }
             });
@@ -76,7 +76,7 @@ namespace PowerCamPPT.Tests
                         h.Click("mnuYtUpload");
                         Assert.True(d.Saw("up to 15 minutes"));
                     }
-                    Assert.Equal(new[] { "fsTool.exe ytupload " + h.Folder }, Logged());
+                    Assert.Equal(new[] { "fsTool.exe ytupload " + Quoted(h.Folder) }, Logged());
                 }
             });
         }
@@ -101,7 +101,7 @@ namespace PowerCamPPT.Tests
                     Assert.Empty(Logged());
                     // Compress has no such rule: the share's project is found and compressed.
                     h.Click("mnuCompress");
-                    Assert.Equal(new[] { "fsTool.exe compress " + Path.ChangeExtension(share, "fsp") }, Logged());
+                    Assert.Equal(new[] { "fsTool.exe compress " + Quoted(Path.ChangeExtension(share, "fsp")) }, Logged());
                 }
             });
         }
@@ -119,8 +119,9 @@ namespace PowerCamPPT.Tests
                     ProjectFsp fsp = Load(h);
                     Assert.Equal("Sample Deck", fsp.Title);
                     Assert.Equal("Sample Author", fsp.Author);
-                    // Started without waiting; its argument loses a backslash to Mono's splitting (a known limit).
-                    Assert.True(Ui.Wait(() => Host.Tools().StartsWith("fsPreviewer.exe "), 10000));
+                    // Started without waiting, on the page inside the project folder, whose path has a space.
+                    Assert.True(Ui.Wait(() => Host.Tools() != "", 10000));
+                    Assert.Equal(new[] { "fsPreviewer.exe " + Quoted(h.Folder + "\\index.html") }, Logged());
                 }
             });
         }
@@ -141,7 +142,7 @@ namespace PowerCamPPT.Tests
                         {
                             h.Click(id);
                         }
-                        Assert.Equal(new[] { "fs2mp3", "fs2swf", "fs2wmv", "fs2mp4", "fs2bin", "fs2scorm", "fs2zip" }.Select(verb => "fsTool.exe " + verb + " " + h.Folder), Logged());
+                        Assert.Equal(new[] { "fs2mp3", "fs2swf", "fs2wmv", "fs2mp4", "fs2bin", "fs2scorm", "fs2zip" }.Select(verb => "fsTool.exe " + verb + " " + Quoted(h.Folder)), Logged());
                     }
                 }
                 finally
@@ -170,7 +171,7 @@ namespace PowerCamPPT.Tests
                     Assert.Empty(Logged());
                     WriteProject(h.Project, "", 1560000, 0, 780000);
                     h.Click("mnuflash");
-                    Assert.Equal(new[] { "fsTool.exe fs2swf " + h.Folder }, Logged());
+                    Assert.Equal(new[] { "fsTool.exe fs2swf " + Quoted(h.Folder) }, Logged());
                     // Free tag 1: the media was recorded under an expired evaluation.
                     h.WriteMedia(2000000, 1024, 768, 1);
                     h.Click("mnuflash");
@@ -219,7 +220,7 @@ namespace PowerCamPPT.Tests
                         Assert.Single(Logged());
                         h.WriteMedia(9866000, 1275, 800);
                         h.Click("mnuMP4");
-                        Assert.Equal(new[] { "registerMp4.exe register mp4", "fsTool.exe fs2mp4 " + h.Folder }, Logged());
+                        Assert.Equal(new[] { "registerMp4.exe register mp4", "fsTool.exe fs2mp4 " + Quoted(h.Folder) }, Logged());
                     }
                     finally
                     {
@@ -284,7 +285,7 @@ namespace PowerCamPPT.Tests
                     Assert.Equal("Before import", Load(h).Title);
                     Assert.False(File.Exists(h.Media + ".move") || File.Exists(h.Media + ".__"));
                     Assert.Equal(1, d.Seen.Count(s => s.Contains("restored to the most recent save point")));
-                    Assert.Equal(2, Logged().Count(l => l == "fsTool.exe compress " + h.Folder));
+                    Assert.Equal(2, Logged().Count(l => l == "fsTool.exe compress " + Quoted(h.Folder)));
                 }
             });
         }
@@ -344,7 +345,7 @@ namespace PowerCamPPT.Tests
                     File.WriteAllText(Path.Combine(h.Media + "._tmp", "media.rec.tmp"), "");
                     h.Click("mnuCompress");
                     Assert.False(Directory.Exists(h.Media + "._tmp"));
-                    Assert.Equal(2, Logged().Count(l => l == "fsTool.exe compress " + h.Folder));
+                    Assert.Equal(2, Logged().Count(l => l == "fsTool.exe compress " + Quoted(h.Folder)));
                 }
             });
         }
@@ -383,6 +384,12 @@ namespace PowerCamPPT.Tests
             return new Dialogs(f => f is frmExecCmd ? DialogResult.None
                 : f.GetType().Name != "MessageBoxForm" ? DialogResult.Cancel
                 : Dialogs.TextOf(f).Contains("?") ? question : DialogResult.OK);
+        }
+
+        // A path as the stand-in tools log it: the test folder's name has a space.
+        private static string Quoted(string path)
+        {
+            return "\"" + path + "\"";
         }
 
         private static string[] Logged()

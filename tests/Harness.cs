@@ -145,7 +145,7 @@ namespace PowerCamPPT.Tests
         }
     }
 
-    // The host stand-in with the add-in loaded and a copy of a deck open, in a folder of its own.
+    // The host stand-in with the add-in loaded and a copy of a deck open, in a folder of its own whose name has a space.
     public sealed class Host : IDisposable
     {
         public static readonly string Bin = Path.GetDirectoryName(typeof(Host).Assembly.Location);
@@ -179,7 +179,7 @@ namespace PowerCamPPT.Tests
                 PowerCam.FsRegistry.SaveSetting("configure", settings[i], settings[i + 1]);
             }
             File.Delete(ToolsLog);
-            Dir = Path.Combine(Path.GetTempPath(), "pcppt-" + Guid.NewGuid().ToString("N"));
+            Dir = Path.Combine(Path.GetTempPath(), "pcppt " + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
             Deck = Path.Combine(Dir, "deck.pptx");
             File.Copy(Path.Combine(Bin, "sample.pptx"), Deck);
@@ -275,5 +275,8 @@ namespace PowerCamPPT.Tests
 
         [DllImport("libwin32stub.so")]
         public static extern int StubDrawing();
+
+        [DllImport("libwin32stub.so")]
+        public static extern void StubSetEncoderState(int state);
     }
 }

@@ -33,8 +33,10 @@ namespace PowerCamPPT.Tests
             {
                 using (Host h = new Host())
                 {
+                    int effect = (int)((dynamic)h.App.Pres.SlideList[1]).EntryEffect;
                     h.StartRecording(1);
                     // Transitions are off while the show is recorded.
+                    Assert.NotEqual(0, effect);
                     Assert.Equal(0, (int)((dynamic)h.App.Pres.SlideList[1]).EntryEffect);
                     Ui.Pump(300);
                     h.App.Show.Next();
@@ -52,7 +54,8 @@ namespace PowerCamPPT.Tests
                     Assert.Equal("1064x800", fsp.MaxScreenSize);
                     Assert.Equal("Sample Deck", fsp.Title);
                     Assert.Equal("Sample Author", fsp.Author);
-                    // The presentation counts as unchanged although its transitions were turned off.
+                    // The transitions are back, and the presentation counts as unchanged.
+                    Assert.Equal(effect, (int)((dynamic)h.App.Pres.SlideList[1]).EntryEffect);
                     Assert.Equal(-1, (int)((dynamic)h.App.Pres).Saved);
 
                     // The next command reads the project back from the media file: nothing is lost.
@@ -100,6 +103,23 @@ namespace PowerCamPPT.Tests
                         Assert.Contains(d.Seen, s => s.StartsWith("frmVolSetting"));
                     }
                     Assert.Null(h.App.Show);
+                    // An encoder that does not answer (-1) is waited for, then reported busy, and the show ends.
+                    Host.StubSetEncoderState(-1);
+                    try
+                    {
+                        using (Dialogs d = Dialogs.Accept())
+                        {
+                            h.Click("rec");
+                            Assert.True(Ui.Wait(() => d.Saw("recorder is busy")));
+                            Assert.True(Ui.Wait(() => h.App.Show == null));
+                        }
+                        Assert.False(Global.IsRecording);
+                    }
+                    finally
+                    {
+                        Host.StubSetEncoderState(0);
+                    }
+                    System.IO.Directory.Delete(h.Folder, true);
                     // An unsaved presentation: the show starts, then recording is refused and it ends.
                     System.IO.File.Delete(h.Deck);
                     using (Dialogs d = Dialogs.Accept())

@@ -65,6 +65,28 @@ namespace PowerCamPPT.Tests
                     File.Delete(Host.QatFile);
                 }
             });
+
+            // 32-bit Windows has no Wow6432Node: a fresh load finds the install folder under SOFTWARE itself.
+            // Mono writes a changed key to disk 3 seconds later: the host's own install lands first.
+            System.Threading.Thread.Sleep(3500);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\SymeRex\\EverCam"))
+            {
+                key.SetValue("Install_Dir", Host.Bin);
+                key.Flush();
+            }
+            Registry.LocalMachine.DeleteSubKeyTree("SOFTWARE\\Wow6432Node\\SymeRex\\EverCam");
+            AppDomain domain = AppDomain.CreateDomain("32-bit", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(() => AppDomain.CurrentDomain.SetData("AppPath", Global.AppPath));
+                Assert.Equal(Host.Bin, (string)domain.GetData("AppPath"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Registry.LocalMachine.DeleteSubKeyTree("SOFTWARE\\SymeRex\\EverCam");
+                Ui.Run(PptApplication.Install);
+            }
         }
 
         [Fact]

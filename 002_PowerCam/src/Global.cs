@@ -91,6 +91,8 @@ namespace PowerCam
 
         static Global()
         {
+            // 32-bit Windows has no Wow6432Node: the installer's key is then SOFTWARE\SymeRex\EverCam.
+            if (AppPath == "") AppPath = FsRegistry.Read(Registry.LocalMachine, "SOFTWARE\\SymeRex\\EverCam", "Install_Dir");
             frmMaskObj[0] = new frmMask();
             frmMaskObj[1] = new frmMask();
         }
@@ -170,24 +172,27 @@ namespace PowerCam
 
         public static bool FsXmlSave(XmlDocument srcDoc, string dstFileName)
         {
+            string tmpFileName = null;
             try
             {
                 // Writing to a temp file first means a failed write leaves the destination
                 // untouched. The copy then overwrites it in one step.
-                string tmpFileName = System.IO.Path.GetTempFileName();
-                XmlTextWriter w = new XmlTextWriter(tmpFileName, null);
-                w.Formatting = Formatting.Indented;
-                w.IndentChar = '\t';
-                w.Indentation = 1;
-                srcDoc.WriteTo(w);
-                w.Flush();
-                w.Close();
+                tmpFileName = System.IO.Path.GetTempFileName();
+                using (XmlTextWriter w = new XmlTextWriter(tmpFileName, null))
+                {
+                    w.Formatting = Formatting.Indented;
+                    w.IndentChar = '\t';
+                    w.Indentation = 1;
+                    srcDoc.WriteTo(w);
+                    w.Flush();
+                }
                 System.IO.File.Copy(tmpFileName, dstFileName, true);
                 System.IO.File.Delete(tmpFileName);
                 return true;
             }
             catch
             {
+                if (tmpFileName != null) System.IO.File.Delete(tmpFileName);
                 return false;
             }
 
@@ -347,9 +352,9 @@ namespace PowerCam
                 string filePath;
                 do
                 {
-                    // This builds a fresh name inside the target folder from a temp file name. The
-                    // loop retries until no file with that name exists.
-                    filePath = path + "\\" + System.IO.Path.GetFileName(System.IO.Path.GetTempFileName());
+                    // This builds a fresh random name inside the target folder. The loop retries
+                    // until no file with that name exists.
+                    filePath = path + "\\" + System.IO.Path.GetRandomFileName();
                 } while (System.IO.File.Exists(filePath));
                 StreamWriter sw = System.IO.File.CreateText(filePath);
                 sw.Close();
@@ -474,6 +479,7 @@ namespace PowerCam
                 string msg = Lang.GetResource("frmMainBar", "msgMaxFsSize", "");
                 // "Cannot continue to record since the project will exceed the maximum FS file size limitation (2GB).\rPlease save the project immediately. Current FS file size: %s GB"
                 msg = msg.Replace("%s", curFileSize.ToString("0.##"));
+                MessageBox.Show(msg, MsgTitle);
                 return false;
             }
             return true;
@@ -532,7 +538,9 @@ namespace PowerCam
 
         public static int PointsToPixelsX(float points)
         {
-            int nLogPelsX = WinApi.GetDeviceCaps(WinApi.GetDC(IntPtr.Zero), WinApi.LOGPIXELSX);
+            IntPtr hdc = WinApi.GetDC(IntPtr.Zero);
+            int nLogPelsX = WinApi.GetDeviceCaps(hdc, WinApi.LOGPIXELSX);
+            WinApi.ReleaseDC(IntPtr.Zero, hdc);
             // Points are converted to pixels at the system DPI, where 72 points make one inch. For
             // example, 72 points at 96 DPI give 96 pixels.
             return (int)(points * nLogPelsX / 72);
@@ -540,14 +548,18 @@ namespace PowerCam
 
         public static int PointsToPixelsY(float points)
         {
-            int nLogPelsY = WinApi.GetDeviceCaps(WinApi.GetDC(IntPtr.Zero), WinApi.LOGPIXELSY);
+            IntPtr hdc = WinApi.GetDC(IntPtr.Zero);
+            int nLogPelsY = WinApi.GetDeviceCaps(hdc, WinApi.LOGPIXELSY);
+            WinApi.ReleaseDC(IntPtr.Zero, hdc);
             return (int)(points * nLogPelsY / 72);
         }
 
         public static bool CheckSystemEnv(float pptShowWindowLeft, float pptShowWindowTop)
         {
             // Color depth supported: 16bit, 24bit, 32bit 
-            int bitsPerPixel = WinApi.GetDeviceCaps(WinApi.GetDC(IntPtr.Zero), WinApi.BITSPIXEL);
+            IntPtr hdc = WinApi.GetDC(IntPtr.Zero);
+            int bitsPerPixel = WinApi.GetDeviceCaps(hdc, WinApi.BITSPIXEL);
+            WinApi.ReleaseDC(IntPtr.Zero, hdc);
             switch (bitsPerPixel)
             {
                 case 16:
@@ -1036,11 +1048,14 @@ namespace PowerCam
                     // Only modes with the current colour depth and refresh rate, up to 1920x1080
                     // (2073600 pixels), are considered. A same-ratio mode is preferred, and the
                     // largest mode seen is the fallback.
-                    if (devmode.dmPelsWidth * devmode.dmPelsHeight <= 2073600 && devmode.dmPelsWidth * devmode.dmPelsHeight > nWidth * nHeight)
+                    if (devmode.dmPelsWidth * devmode.dmPelsHeight <= 2073600)
                     {
-                        nMaxWidth = devmode.dmPelsWidth;
-                        nMaxHeight = devmode.dmPelsHeight;
-                        if (Math.Abs(screenRatio - eumRatio) < 0.001)
+                        if (devmode.dmPelsWidth * devmode.dmPelsHeight > nMaxWidth * nMaxHeight)
+                        {
+                            nMaxWidth = devmode.dmPelsWidth;
+                            nMaxHeight = devmode.dmPelsHeight;
+                        }
+                        if (Math.Abs(screenRatio - eumRatio) < 0.001 && devmode.dmPelsWidth * devmode.dmPelsHeight > nWidth * nHeight)
                         {
                             nWidth = devmode.dmPelsWidth;
                             nHeight = devmode.dmPelsHeight;
@@ -1166,8 +1181,10 @@ namespace PowerCam
             {
                 return;
             }
-            int nLogWidth = WinApi.GetDeviceCaps(WinApi.GetDC(IntPtr.Zero), WinApi.HORZRES);
-            int nLogHeight = WinApi.GetDeviceCaps(WinApi.GetDC(IntPtr.Zero), WinApi.VERTRES);
+            IntPtr hdc = WinApi.GetDC(IntPtr.Zero);
+            int nLogWidth = WinApi.GetDeviceCaps(hdc, WinApi.HORZRES);
+            int nLogHeight = WinApi.GetDeviceCaps(hdc, WinApi.VERTRES);
+            WinApi.ReleaseDC(IntPtr.Zero, hdc);
 
             int nPhyWidth = 0; int nPhyHeight = 0;
             if (GetPrimaryMonitorResolution(ref nPhyWidth, ref nPhyHeight))
@@ -1502,7 +1519,7 @@ namespace PowerCam
                     int busyCnt = 0;
                     // This waits up to about five seconds, in 51 polls of 100 ms, before reporting
                     // the encoder as unavailable.
-                    while (FsApi.EncoderState() != -1)
+                    while (FsApi.EncoderState() == -1)
                     {
                         System.Threading.Thread.Sleep(100);
                         busyCnt++;
@@ -1936,6 +1953,7 @@ namespace PowerCam
                 if (ret == 0)
                 {
                     MessageBox.Show("SetVideoDevice Error");
+                    curAudioDevice.Name = "";
                     return;
                 }
             }
@@ -1966,13 +1984,14 @@ namespace PowerCam
                     if (ret == 0)
                     {
                         MessageBox.Show("SetAudioDevice Error");
+                        curAudioDevice.Name = "";
                         return;
                     }
                 }
             }
 
             // On success the chosen devices are written back into the caller's objects. An early
-            // return on an error leaves them unchanged.
+            // return on an error leaves them unchanged, but for the audio name, which is cleared.
             curVideoDevice.CopyFrom(tempVideoDevice);
             curAudioDevice.CopyFrom(tempAudioDevice);
         }

@@ -105,8 +105,9 @@ namespace PowerCam {
         /// Shows the dialog modally. OK comes only from Continue; every other way out gives Cancel.
         /// </summary>
         public static DialogResult ShowEx() {
-            frmLargeCapSize frm = new frmLargeCapSize();
-            return frm.ShowDialog();
+            using (frmLargeCapSize frm = new frmLargeCapSize()) {
+                return frm.ShowDialog();
+            }
         }
 
         private void cmdContinue_Click(object sender, EventArgs e) {

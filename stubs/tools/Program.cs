@@ -4,6 +4,7 @@
 // tools.log in its folder; the two register programs always refuse and register nothing.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace StubTools
@@ -14,7 +15,8 @@ namespace StubTools
         {
             string self = Assembly.GetEntryAssembly().Location;
             string name = Path.GetFileName(self);
-            string line = name + " " + string.Join(" ", args);
+            // As a command line: an argument with a space is quoted.
+            string line = name + " " + string.Join(" ", args.Select(a => a.Contains(" ") ? "\"" + a + "\"" : a));
             Console.WriteLine(line);
             File.AppendAllText(Path.Combine(Path.GetDirectoryName(self), "tools.log"), line + Environment.NewLine);
             if (name.StartsWith("register", StringComparison.OrdinalIgnoreCase))

@@ -34,7 +34,7 @@ static int audio_set, video_set, device_open;
 static char media_file[PATHLEN], project_file[PATHLEN], index_file[PATHLEN];
 static int cap_left, cap_top, cap_right = -1, cap_bottom = -1, frame_rate = 10;
 static int hot_key = 1, canvas, whiteboard, drawing, pen[4];
-static int state;    /* 0 idle, 1 recording, 3 write error */
+static int state;    /* 0 idle, 1 recording, 3 write error, -1 not answering */
 static int hooked;
 static intptr_t hook_hwnd, meter_hwnd;
 static long long start_tick;
@@ -547,6 +547,12 @@ int EndDraw(void)
 int StubDrawing(void)
 {
     return drawing;
+}
+
+/* Not of the SDK: lets the tests put the encoder in a state it reports, such as -1 */
+void StubSetEncoderState(int s)
+{
+    state = s;
 }
 
 /* Attribute 0 = PenColor */

@@ -181,6 +181,12 @@ intptr_t GetWindowDC(intptr_t hwnd)
     return HDC;
 }
 
+/* 1 when the DC was one of GetDC's or GetWindowDC's */
+int ReleaseDC(intptr_t hwnd, intptr_t hdc)
+{
+    return hdc == HDC;
+}
+
 intptr_t GetDesktopWindow(void)
 {
     return DESKTOP;

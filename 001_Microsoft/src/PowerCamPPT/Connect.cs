@@ -35,6 +35,7 @@ namespace PowerCamPPT
 
         private bool IsManualRecord = false;
         private Office.MsoTriState PresSaved;
+        private PowerPoint.PpEntryEffect[] PresEffects = null;
 
         private System.Windows.Forms.Timer tmrPrepareAndRecord;
         private System.Windows.Forms.Timer tmrSwitchPenColor;
@@ -83,6 +84,16 @@ namespace PowerCamPPT
                 {
                     return;
                 }
+            }
+
+            // The transitions that recording turned off come back before the Saved flag is restored.
+            if (PresEffects != null)
+            {
+                for (int i = 1; i < PresEffects.Length; i++)
+                {
+                    PresCtrl.Slides[i].SlideShowTransition.EntryEffect = PresEffects[i];
+                }
+                PresEffects = null;
             }
 
             // Restores the Saved flag captured at start. Recording sets every slide transition to
@@ -785,7 +796,7 @@ namespace PowerCamPPT
                     return;
                 }
             }
-            PowerCam.frmExecCmd.Start(PowerCam.Global.AppPath + "\\fseditor.exe", PowerCam.Global.ProjectFolder + "\\project.fsp");
+            PowerCam.frmExecCmd.Start(PowerCam.Global.AppPath + "\\fseditor.exe", "\"" + PowerCam.Global.ProjectFolder + "\\project.fsp\"");
         }
 
         private void AdvEdit()
@@ -819,7 +830,7 @@ namespace PowerCamPPT
                     return;
                 }
             }
-            PowerCam.frmExecCmd.Start(PowerCam.Global.AppPath + "\\fsAdvEditor.exe", PowerCam.Global.ProjectFolder + "\\project.fsp");
+            PowerCam.frmExecCmd.Start(PowerCam.Global.AppPath + "\\fsAdvEditor.exe", "\"" + PowerCam.Global.ProjectFolder + "\\project.fsp\"");
         }
 
         private void Upload()
@@ -928,7 +939,7 @@ namespace PowerCamPPT
             px = new ProcessStartInfo();
             px.FileName = PowerCam.Global.AppPath + "\\fsPreviewer.exe";
             px.WindowStyle = ProcessWindowStyle.Normal;
-            px.Arguments = PowerCam.Global.ProjectFolder + "\\index.html";
+            px.Arguments = "\"" + PowerCam.Global.ProjectFolder + "\\index.html\"";
             try
             {
                 using (Process exep = Process.Start(px))
@@ -1109,7 +1120,8 @@ namespace PowerCamPPT
             int mp4MaxSize;
             // Integer division runs before the multiply, so the budget is rounded down per unit of
             // length first. For example, 1932735283 / 600000 = 3221, and times 8 that is 25768.
-            mp4MaxSize = 1932735283 / videoLen * 8;
+            // Media of no length sets no budget.
+            mp4MaxSize = videoLen != 0 ? 1932735283 / videoLen * 8 : int.MaxValue;
 
             int vSize;
             // The frame-size estimate grows with pixel count, so 1024x768 gives (int)(0.00153 *
@@ -1623,9 +1635,11 @@ namespace PowerCamPPT
                     DoSkipIndex = false;
                 }
 
-                //close PowerPoint Transition
+                //close PowerPoint Transition, keeping each slide's for the end of the show
+                PresEffects = new PowerPoint.PpEntryEffect[PresCtrl.Slides.Count + 1];
                 for (int i = 1; i <= PresCtrl.Slides.Count; i++)
                 {
+                    PresEffects[i] = PresCtrl.Slides[i].SlideShowTransition.EntryEffect;
                     if (PresCtrl.Slides[i].SlideShowTransition.EntryEffect != PowerPoint.PpEntryEffect.ppEffectNone)
                     {
                         PresCtrl.Slides[i].SlideShowTransition.EntryEffect = PowerPoint.PpEntryEffect.ppEffectNone;

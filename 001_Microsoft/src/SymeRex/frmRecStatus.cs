@@ -17,6 +17,9 @@ namespace SymeRex
         [DllImport("User32.dll")]
         public static extern int GetDesktopWindow();
 
+        [DllImport("User32.dll")]
+        private static extern int ReleaseDC(int hWnd, int hDC);
+
         [DllImport("user32.dll")]
         public static extern void mouse_event(long dwFlags, long dx, long dy, long cButtons, long dwExtraInfo);
 
@@ -31,6 +34,7 @@ namespace SymeRex
             // Screen size in pixels, used below to place the form.
             int screenWidth = SymeRex.frmRecStatus.GetDeviceCaps(hWnd, 8);
             int screenHeight = SymeRex.frmRecStatus.GetDeviceCaps(hWnd, 10);
+            SymeRex.frmRecStatus.ReleaseDC(SymeRex.frmRecStatus.GetDesktopWindow(), hWnd);
             base.WindowState = FormWindowState.Normal;
             this.BackColor = Color.White;
             base.Opacity = 0.6;
