@@ -987,16 +987,16 @@ namespace PowerCam
             fScreenRatio = (float)nMaxScreenWidth / nMaxScreenHeight;
             foreach (int nHeight in listHeight)
             {
-                foreach (Size eumSize in listSize)
+                foreach (Size enumSize in listSize)
                 {
-                    fEnumRatio = (float)eumSize.Width / eumSize.Height;
+                    fEnumRatio = (float)enumSize.Width / enumSize.Height;
                     // Heights are tried in list order, so 720 is preferred over 768, 800, 1024 and
                     // 600. A mode matches only if its ratio is within 0.001 of the maximum screen
                     // ratio.
-                    if (eumSize.Height == nHeight && Math.Abs(fEnumRatio - fScreenRatio) < 0.001)
+                    if (enumSize.Height == nHeight && Math.Abs(fEnumRatio - fScreenRatio) < 0.001)
                     {
-                        nRecommendWidth = eumSize.Width;
-                        nRecommendHeight = eumSize.Height;
+                        nRecommendWidth = enumSize.Width;
+                        nRecommendHeight = enumSize.Height;
                         return true;
                     }
                 }
@@ -1044,7 +1044,7 @@ namespace PowerCam
                 modeNum++;
                 if (devmode.dmBitsPerPel == bpp && devmode.dmDisplayFrequency == refreshRate)
                 {
-                    float eumRatio = (float)devmode.dmPelsWidth / devmode.dmPelsHeight;
+                    float enumRatio = (float)devmode.dmPelsWidth / devmode.dmPelsHeight;
                     // Only modes with the current colour depth and refresh rate, up to 1920x1080
                     // (2073600 pixels), are considered. A same-ratio mode is preferred, and the
                     // largest mode seen is the fallback.
@@ -1055,7 +1055,7 @@ namespace PowerCam
                             nMaxWidth = devmode.dmPelsWidth;
                             nMaxHeight = devmode.dmPelsHeight;
                         }
-                        if (Math.Abs(screenRatio - eumRatio) < 0.001 && devmode.dmPelsWidth * devmode.dmPelsHeight > nWidth * nHeight)
+                        if (Math.Abs(screenRatio - enumRatio) < 0.001 && devmode.dmPelsWidth * devmode.dmPelsHeight > nWidth * nHeight)
                         {
                             nWidth = devmode.dmPelsWidth;
                             nHeight = devmode.dmPelsHeight;
@@ -1841,14 +1841,14 @@ namespace PowerCam
             }
             if (ret == 1)
             {
-                string[] videoDeviceStrList, parameters;
+                string[] deviceStrList, parameters;
                 string[] separator1 = new string[] { "_&&_" };
                 string[] separator2 = new string[] { "##" };
-                videoDeviceStrList = deviceStr.ToString().Split(separator1, StringSplitOptions.RemoveEmptyEntries);
-                deviceAry = new AVDevice[videoDeviceStrList.Length];
-                for (int i = 0; i < videoDeviceStrList.Length; i++)
+                deviceStrList = deviceStr.ToString().Split(separator1, StringSplitOptions.RemoveEmptyEntries);
+                deviceAry = new AVDevice[deviceStrList.Length];
+                for (int i = 0; i < deviceStrList.Length; i++)
                 {
-                    string tmpItem = videoDeviceStrList[i];
+                    string tmpItem = deviceStrList[i];
                     // Devices are separated by "_&&_", and each entry is "name##category". An
                     // entry without both parts throws.
                     parameters = tmpItem.Split(separator2, StringSplitOptions.RemoveEmptyEntries);
@@ -1867,32 +1867,32 @@ namespace PowerCam
 
         public static int SetDeviceFromReg(bool isAudioOnly)
         {
-            AVDevice selformNextVideo = new AVDevice();
-            AVDevice selformNextAudio = new AVDevice();
-            selformNextVideo.Name = FsRegistry.GetSetting("configure", "audioDevice", "");
-            selformNextVideo.Category = "";
-            selformNextAudio.Name = FsRegistry.GetSetting("configure", "videoDevice", "");
-            selformNextAudio.Category = "";
+            AVDevice audioDevice = new AVDevice();
+            AVDevice videoDevice = new AVDevice();
+            audioDevice.Name = FsRegistry.GetSetting("configure", "audioDevice", "");
+            audioDevice.Category = "";
+            videoDevice.Name = FsRegistry.GetSetting("configure", "videoDevice", "");
+            videoDevice.Category = "";
             // EverCam should not detect devices every time running, just detect the device that users selects.
             AVDevice[] videoAry = null;
             AVDevice[] audioAry = null;
             GetDeviceAry(ref videoAry, "video");
             GetDeviceAry(ref audioAry, "audio");
 
-            SetCurDevice(isAudioOnly, true, selformNextAudio, selformNextVideo, videoAry, audioAry);
+            SetCurDevice(isAudioOnly, true, videoDevice, audioDevice, videoAry, audioAry);
 
-            // A return of 2 means a DV device was picked, -1 means no device was set, 3 means both
-            // devices are set, and 1 means only the first one is set.
-            if (selformNextAudio.Category == "DV")
+            // A return of 2 means a DV video device was picked, -1 means no audio device was set,
+            // 3 means audio and video are set, and 1 means audio only.
+            if (videoDevice.Category == "DV")
             {
                 return 2;
             }
-            if (selformNextVideo.Name == "")
+            if (audioDevice.Name == "")
             {
                 return -1;
             }
 
-            if (selformNextAudio.Name != "")
+            if (videoDevice.Name != "")
             {
                 return 3;
             }

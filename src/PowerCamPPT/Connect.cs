@@ -164,7 +164,7 @@ namespace PowerCamPPT
                 // Stored as "WxH", for example "1024x768".
                 PowerCam.Global.Fsp.MaxScreenSize = w.ToString() + "x" + h.ToString();
                 WriteAbstractAndSave();
-                AfterReocrd();
+                AfterRecord();
 
                 // IsRecording is cleared last, so slide and close events raised during the
                 // teardown still see an active recording.
@@ -172,7 +172,7 @@ namespace PowerCamPPT
             }
         }
 
-        private void AfterReocrd()
+        private void AfterRecord()
         {
             if (frmRecStatusObj != null)
             {
@@ -257,15 +257,15 @@ namespace PowerCamPPT
                 return;
             }
 
-            string[] needDelay;
+            string[] versionParts;
             string vers;
             vers = PptApp.Version;
             // Only major version 14 forces the slide-show window to repaint before the key frame
             // is taken; other versions just get the 150 ms pause below.
-            needDelay = vers.Split('.');
-            if (needDelay.Length > 0)
+            versionParts = vers.Split('.');
+            if (versionParts.Length > 0)
             {
-                if (needDelay[0] == "14")
+                if (versionParts[0] == "14")
                 {
                     IntPtr slideHndMain;
                     slideHndMain = PowerCam.WinApi.FindWindow("screenClass", null);
@@ -283,27 +283,27 @@ namespace PowerCamPPT
             // so the duplicate check above compares against the last slide that was recorded.
             CurrSldIndex = Wn.View.CurrentShowPosition;
             CurrSldTitle = GetSldTitle(Wn.View.Slide, "Slide " + CurrSldIndex);
-            int fsx;
-            fsx = PowerCam.FsApi.AddKeyFrame();
+            int keyFramePos;
+            keyFramePos = PowerCam.FsApi.AddKeyFrame();
             // AddKeyFrame returning 0 or less adds no index entry for this slide.
-            if (fsx > 0)
+            if (keyFramePos > 0)
             {
                 // With skip enabled, a slide change within 2000 ticks of the previous one
                 // overwrites the last index entry instead of adding one. Quickly clicking through
                 // slides then leaves a single entry, titled with the slide reached last.
                 if (DoSkipIndex && (System.Environment.TickCount - tSkipIndex < 2000))
                 {
-                    PowerCam.Global.Fsp.SetLastItem(CurrSldTitle, fsx, DateTime.Now.ToString(), "");
+                    PowerCam.Global.Fsp.SetLastItem(CurrSldTitle, keyFramePos, DateTime.Now.ToString(), "");
                 }
                 else
                 {
                     // Duration is moved to the new key-frame position and the project is saved
                     // before the new entry is added. The file on disk therefore covers everything
                     // up to this slide even if recording ends abruptly.
-                    PowerCam.Global.Fsp.Duration = fsx;
+                    PowerCam.Global.Fsp.Duration = keyFramePos;
                     PowerCam.Global.Fsp.Save("");
                     PowerCam.FspIndex fspx;
-                    fspx = new PowerCam.FspIndex(CurrSldTitle, fsx, DateTime.Now.ToString(), "", "");
+                    fspx = new PowerCam.FspIndex(CurrSldTitle, keyFramePos, DateTime.Now.ToString(), "", "");
                     PowerCam.Global.Fsp.IndexList.Add(fspx);
                 }
             }
@@ -591,7 +591,7 @@ namespace PowerCamPPT
         public stdole.IPictureDisp GetImage(IRibbonControl control)
         {
             stdole.IPictureDisp theImg;
-            theImg = MatarotHost.ImageToIPicture(SymeRex.Properties.Resources.Rec.ToBitmap());
+            theImg = PictureConverter.ImageToIPicture(SymeRex.Properties.Resources.Rec.ToBitmap());
             return theImg;
         }
 
@@ -1602,17 +1602,17 @@ namespace PowerCamPPT
 
         private bool StartPowerPointRecord()
         {
-            PowerCam.frmStatus Wn;
-            Wn = new PowerCam.frmStatus(PowerCam.Lang.GetResource("frmCommon", "msgPrepareRecord", ""));
-            Wn.Show();
-            Wn.Refresh();
+            PowerCam.frmStatus frmStatusObj;
+            frmStatusObj = new PowerCam.frmStatus(PowerCam.Lang.GetResource("frmCommon", "msgPrepareRecord", ""));
+            frmStatusObj.Show();
+            frmStatusObj.Refresh();
             try
             {
                 // StartHook returning 0 means the hook could not be installed, which is reported
                 // with the same re-entry message.
                 if (PowerCam.Global.StartHook((IntPtr)PptApp.HWND) == 0)
                 {
-                    Wn.Close(); Wn = null;
+                    frmStatusObj.Close(); frmStatusObj = null;
                     MessageBox.Show(PowerCam.Lang.GetResource("frmCommon", "reEntryDll", ""), PowerCam.Global.MsgTitle);
                     if (PowerCam.Global.frmMaskObj[0].Visible)
                     {
@@ -1665,7 +1665,7 @@ namespace PowerCamPPT
                 // IsRecording is raised before StartEncoder and lowered again if the encoder fails
                 // to start, with the hook removed as well.
                 PowerCam.Global.IsRecording = true;
-                if (!PowerCam.Global.StartEncoder(ref curPos, Wn))
+                if (!PowerCam.Global.StartEncoder(ref curPos, frmStatusObj))
                 {
                     PowerCam.Global.IsRecording = false;
                     PowerCam.Global.StopHook((IntPtr)PptApp.HWND);
@@ -1699,7 +1699,7 @@ namespace PowerCamPPT
             catch (Exception ex)
             {
                 PowerCam.Global.StopHook((IntPtr)PptApp.HWND);
-                if (Wn != null) { Wn.Close(); Wn = null; }
+                if (frmStatusObj != null) { frmStatusObj.Close(); frmStatusObj = null; }
                 MessageBox.Show(ex.Message, "StartPowerPointRecord()");
                 return false;
             }
@@ -1716,14 +1716,14 @@ namespace PowerCamPPT
             string titleTxt;
             titleTxt = "";
 
-            PowerPoint.Slide T;
+            PowerPoint.Slide slide;
             for (int i = 1; i <= PptApp.ActivePresentation.Slides.Count; i++)
             {
-                T = PptApp.ActivePresentation.Slides[i];
+                slide = PptApp.ActivePresentation.Slides[i];
                 titleTxt = "Slide " + i;
-                if ((Office.MsoTriState.msoTrue == T.Shapes.HasTitle) && (Office.MsoTriState.msoTrue == T.Shapes.Title.HasTextFrame) && (Office.MsoTriState.msoTrue == T.Shapes.Title.TextFrame.HasText))
+                if ((Office.MsoTriState.msoTrue == slide.Shapes.HasTitle) && (Office.MsoTriState.msoTrue == slide.Shapes.Title.HasTextFrame) && (Office.MsoTriState.msoTrue == slide.Shapes.Title.TextFrame.HasText))
                 {
-                    titleTxt = T.Shapes.Title.TextFrame.TextRange.Text;
+                    titleTxt = slide.Shapes.Title.TextFrame.TextRange.Text;
                 }
                 PowerCam.FspIndex fspx;
                 fspx = new PowerCam.FspIndex(titleTxt, -1, DateTime.Now.ToString(), "", "");
@@ -1734,22 +1734,22 @@ namespace PowerCamPPT
 
         private bool SlideToPNG()
         {
-            PowerCam.frmStatus Wn = null;
+            PowerCam.frmStatus frmStatusObj = null;
 
             try
             {
                 PowerCam.Global.FsCreateFolder(PowerCam.Global.ProjectFolder + "\\slides", true);
-                Wn = new PowerCam.frmStatus("Capturing slides ...");
-                Wn.Show();
-                Wn.Refresh();
+                frmStatusObj = new PowerCam.frmStatus("Capturing slides ...");
+                frmStatusObj.Show();
+                frmStatusObj.Refresh();
                 // Saving as PNG exports each slide as an image into the slides folder.
                 PptApp.ActivePresentation.SaveAs(PowerCam.Global.ProjectFolder + "\\slides", Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsPNG, Office.MsoTriState.msoFalse);
-                Wn.Close(); Wn = null;
+                frmStatusObj.Close(); frmStatusObj = null;
                 return true;
             }
             catch (Exception ex)
             {
-                if (Wn != null) { Wn.Close(); Wn = null; }
+                if (frmStatusObj != null) { frmStatusObj.Close(); frmStatusObj = null; }
                 MessageBox.Show("Capture slide error! (" + ex.Message + ")", PowerCam.Global.MsgTitle);
                 return false;
             }
@@ -1828,20 +1828,20 @@ namespace PowerCamPPT
 
         private void SendEventToPowerCam(IntPtr hWndRecv, string slideTitle)
         {
-            PowerCam.COPYDATASTRUCT C01;
-            C01 = new PowerCam.COPYDATASTRUCT();
-            C01.dwData = new IntPtr(3);
+            PowerCam.COPYDATASTRUCT copyData;
+            copyData = new PowerCam.COPYDATASTRUCT();
+            copyData.dwData = new IntPtr(3);
             // cbData counts the UTF-16 bytes of the title with no terminating null, so "Slide 3"
             // (7 chars) gives 14; the receiver must take the length from cbData, not scan for a
             // terminator.
-            C01.cbData = System.Text.Encoding.Unicode.GetBytes(slideTitle).Length;
+            copyData.cbData = System.Text.Encoding.Unicode.GetBytes(slideTitle).Length;
             // The title is copied into unmanaged memory because WM_COPYDATA needs a raw pointer;
             // this block must be freed after the send.
-            C01.lpData = Marshal.StringToHGlobalUni(slideTitle);
-            PowerCam.WinApi.SendMessage(hWndRecv, PowerCam.WinApi.WM_COPYDATA, IntPtr.Zero, ref C01);
+            copyData.lpData = Marshal.StringToHGlobalUni(slideTitle);
+            PowerCam.WinApi.SendMessage(hWndRecv, PowerCam.WinApi.WM_COPYDATA, IntPtr.Zero, ref copyData);
             // SendMessage returns only after the receiving window has handled WM_COPYDATA, so the
             // unmanaged copy of the title can be freed right away.
-            Marshal.FreeHGlobal(C01.lpData);
+            Marshal.FreeHGlobal(copyData.lpData);
         }
 
         public void LogAppend(string buf)

@@ -63,7 +63,7 @@ namespace SymeRex
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmRecStatus_FormClosing);
-            this.Load += new System.EventHandler(this.FormViewer_Load);
+            this.Load += new System.EventHandler(this.frmRecStatus_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

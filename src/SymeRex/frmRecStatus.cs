@@ -30,11 +30,11 @@ namespace SymeRex
         public frmRecStatus()
         {
             this.InitializeComponent();
-            int hWnd = SymeRex.frmRecStatus.GetWindowDC(SymeRex.frmRecStatus.GetDesktopWindow());
+            int hdc = SymeRex.frmRecStatus.GetWindowDC(SymeRex.frmRecStatus.GetDesktopWindow());
             // Screen size in pixels, used below to place the form.
-            int screenWidth = SymeRex.frmRecStatus.GetDeviceCaps(hWnd, 8);
-            int screenHeight = SymeRex.frmRecStatus.GetDeviceCaps(hWnd, 10);
-            SymeRex.frmRecStatus.ReleaseDC(SymeRex.frmRecStatus.GetDesktopWindow(), hWnd);
+            int screenWidth = SymeRex.frmRecStatus.GetDeviceCaps(hdc, 8);
+            int screenHeight = SymeRex.frmRecStatus.GetDeviceCaps(hdc, 10);
+            SymeRex.frmRecStatus.ReleaseDC(SymeRex.frmRecStatus.GetDesktopWindow(), hdc);
             base.WindowState = FormWindowState.Normal;
             this.BackColor = Color.White;
             base.Opacity = 0.6;
@@ -46,7 +46,7 @@ namespace SymeRex
             base.Top = screenHeight - this._formHeight - 10;
         }
 
-        private void FormViewer_Load(object sender, EventArgs e)
+        private void frmRecStatus_Load(object sender, EventArgs e)
         {
             base.Width = this._formWidth;
             base.Height = this._formHeight;

@@ -101,11 +101,11 @@ namespace SymeRex
 		private void frmTopmost_Load(object sender, System.EventArgs e)
 		{
 			// -1 is HWND_TOPMOST, which keeps the form above every non-topmost window.
-			System.IntPtr	hwnd	= new System.IntPtr ( -1 );
+			System.IntPtr	hWndTopmost	= new System.IntPtr ( -1 );
 
 			// NOMOVE and NOSIZE make the zero position and size arguments ignored, so only the
 			// z-order changes.
-			PowerCam.WinApi.SetWindowPos ( this.Handle  , hwnd   , 0  , 0  , 0 , 0 ,(uint) ( PowerCam.WinApi.SetWinPos.SWP_NOMOVE | PowerCam.WinApi.SetWinPos.SWP_NOSIZE  ));
+			PowerCam.WinApi.SetWindowPos ( this.Handle  , hWndTopmost   , 0  , 0  , 0 , 0 ,(uint) ( PowerCam.WinApi.SetWinPos.SWP_NOMOVE | PowerCam.WinApi.SetWinPos.SWP_NOSIZE  ));
 
 			// Centered on the primary monitor, not the form. For example, at 1920x1080 with a
 			// 130x19 label, Top is 540-9=531 and Left is 960-65=895.

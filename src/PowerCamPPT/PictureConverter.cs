@@ -3,9 +3,9 @@ using System.Drawing;
 
 namespace PowerCamPPT
 {
-    class MatarotHost : AxHost
+    class PictureConverter : AxHost
     {
-        public MatarotHost()
+        public PictureConverter()
             : base("02FD5840-C1A3-448E-8310-98611DF58281")
         {
             MessageBox.Show("base");
