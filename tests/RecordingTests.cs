@@ -11,7 +11,7 @@ using Xunit;
 
 namespace PowerCamPPT.Tests
 {
-    // Jobs 4-12: recording a slide show and what happens during it.
+    // Recording a slide show and what happens during it.
     public class RecordingTests
     {
         private static ProjectFsp Load(Host h)

@@ -10,7 +10,7 @@ namespace SymeRex
             // Loading then fetches no external DTD or entity.
             doc.XmlResolver = null;
             doc.Load(fileName);
-            bool temp = false;
+            bool isChanged = false;
             // The control list must be the first child three levels below the root; a shallower
             // file throws.
             XmlNode node = doc.DocumentElement.FirstChild.FirstChild.FirstChild;
@@ -22,7 +22,7 @@ namespace SymeRex
                     // enumeration. The x1 prefix declaration goes with the control.
                     node.RemoveChild(child);
                     doc.DocumentElement.RemoveAttribute("xmlns:x1");
-                    temp = true;
+                    isChanged = true;
                     break;
                 }
             }
@@ -30,7 +30,7 @@ namespace SymeRex
             if ((attr != null) && (attr.InnerText != "PowerCamPPT.Connect"))
             {
                 attr.InnerText = "PowerCamPPT.Connect";
-                temp = true;
+                isChanged = true;
             }
             bool found = false;
             foreach (XmlNode control in node.ChildNodes)
@@ -52,10 +52,10 @@ namespace SymeRex
                 XmlAttribute nsAttr = doc.CreateAttribute("xmlns:fsp");
                 nsAttr.InnerText = "PowerCamPPT.Connect";
                 doc.DocumentElement.Attributes.Prepend(nsAttr);
-                temp = true;
+                isChanged = true;
             }
             // Saves only when something changed, leaving an up-to-date file untouched.
-            if (temp)
+            if (isChanged)
             {
                 doc.Save(fileName);
             }
