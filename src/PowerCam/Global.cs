@@ -110,8 +110,7 @@ namespace PowerCam
             ulong dwlConditionMask = WinApi.VerSetConditionMask(0, (uint)VER.VER_MINORVERSION, VER.VER_GREATER_EQUAL);
             dwlConditionMask = WinApi.VerSetConditionMask(dwlConditionMask, (uint)VER.VER_MAJORVERSION, VER.VER_GREATER_EQUAL);
 
-            bool ret = WinApi.VerifyVersionInfo(ref osvi, (uint)(VER.VER_MAJORVERSION | VER.VER_MINORVERSION), dwlConditionMask);
-            if (ret == true)
+            if (WinApi.VerifyVersionInfo(ref osvi, (uint)(VER.VER_MAJORVERSION | VER.VER_MINORVERSION), dwlConditionMask))
             {
                 return WIN_8POINT1_VERSION;
             }
@@ -122,8 +121,7 @@ namespace PowerCam
                 WinApi.GetVersionEx(osVersion);
 
                 // Check for major.minor: 5.0 = Win 2000, 5.1 = XP, 6.0 = Vista /Win2008 server, 6.1 = Win 7
-                int version = osVersion.dwMajorVersion * 10 + osVersion.dwMinorVersion;
-                return version;
+                return osVersion.dwMajorVersion * 10 + osVersion.dwMinorVersion;
             }
         }
 
@@ -1122,7 +1120,7 @@ namespace PowerCam
                 }
             } while (ret != 0);
             int nRecommendWidth = 0, nRecommendHeight = 0;
-            double maxRatio = (double)ScrnInfo.maxWidth / (double)ScrnInfo.maxHeight;
+            double maxRatio = (double)ScrnInfo.maxWidth / ScrnInfo.maxHeight;
             if (GetRecommendSize(ScrnInfo.maxWidth, ScrnInfo.maxHeight, listEnumSize, ref nRecommendWidth, ref nRecommendHeight))
             {
                 ScrnInfo.rcmdWidth = nRecommendWidth;
@@ -1189,8 +1187,8 @@ namespace PowerCam
             int nPhyWidth = 0; int nPhyHeight = 0;
             if (GetPrimaryMonitorResolution(ref nPhyWidth, ref nPhyHeight))
             {
-                fReverseFactorX = (float)nLogWidth / (float)nPhyWidth;
-                fReverseFactorY = (float)nLogHeight / (float)nPhyHeight;
+                fReverseFactorX = (float)nLogWidth / nPhyWidth;
+                fReverseFactorY = (float)nLogHeight / nPhyHeight;
             }
         }
 
@@ -1249,8 +1247,7 @@ namespace PowerCam
         {
             // The red value goes in the low byte, matching the Win32 COLORREF layout. For example,
             // red is 255, and blue is 255 * 65536.
-            int rgb = R + G * 256 * 1 + B * 256 * 256 * 1;
-            return rgb;
+            return R + G * 256 + B * 256 * 256;
         }
 
         public static void RestoreIfBakExists(string singleProjFile, string projFolder)
@@ -1322,8 +1319,7 @@ namespace PowerCam
                 // Otherwise the temp files are removed.
                 if (System.IO.File.Exists(SingleProjectFile + RECORD_TMP_FILE_NAME))
                 {
-                    bool isVerifyOk = VerifyFile(SingleProjectFile, true);
-                    if (!isVerifyOk)
+                    if (!VerifyFile(SingleProjectFile, true))
                         return false;
                     retInt = FsApi.GetExtendDataFromProject(SingleProjectFile, ProjectFolder + "\\" + "project.fsp", ProjectFolder + "\\cursor.gif", ProjectFolder + "\\photo.gif", ProjectFolder + "\\inteIndex.txt");
                     if (retInt == -1)
@@ -1782,8 +1778,7 @@ namespace PowerCam
                 frmVolMsgObj.Show();
                 return false;
             }
-            int nLastVol = RecVol;
-            if (nLastVol > 5)
+            if (RecVol > 5)
             {
                 LVDTimes = 0;
                 return false;
@@ -1797,8 +1792,7 @@ namespace PowerCam
             byte[] tmpBytes = System.Text.Encoding.Unicode.GetBytes(inputStr);
             for (int i = 0; i < tmpBytes.Length; i++)
             {
-                string tmpHex = tmpBytes[i].ToString("X2");
-                resultStr = resultStr + tmpHex;
+                resultStr += tmpBytes[i].ToString("X2");
             }
             // An empty input gives "" without the prefix.
             if (resultStr.Length > 0)
@@ -1820,8 +1814,7 @@ namespace PowerCam
                     // pairs are swapped back before parsing. For example "41 00" becomes "0041",
                     // which is 'A'. The loop starts at 2 to skip the "&H" prefix.
                     string tmpHex = inputHex.Substring(i + 2, 2) + inputHex.Substring(i, 2);
-                    string tmpStr = Convert.ToChar(Convert.ToInt32(tmpHex, 16)).ToString();
-                    resultStr += tmpStr;
+                    resultStr += Convert.ToChar(Convert.ToInt32(tmpHex, 16));
                 }
             }
             return resultStr;
@@ -1848,10 +1841,9 @@ namespace PowerCam
                 deviceAry = new AVDevice[deviceStrList.Length];
                 for (int i = 0; i < deviceStrList.Length; i++)
                 {
-                    string tmpItem = deviceStrList[i];
                     // Devices are separated by "_&&_", and each entry is "name##category". An
                     // entry without both parts throws.
-                    parameters = tmpItem.Split(separator2, StringSplitOptions.RemoveEmptyEntries);
+                    parameters = deviceStrList[i].Split(separator2, StringSplitOptions.RemoveEmptyEntries);
                     deviceAry[i] = new AVDevice();
                     deviceAry[i].Name = parameters[0];
                     deviceAry[i].Category = parameters[1];
@@ -2035,7 +2027,7 @@ namespace PowerCam
 
             // The old window procedure is kept for chaining and for PUnSubClass. DoHook is set
             // only after a successful install, so StopHook does not undo the hook twice.
-            SrcWndProc = FSubClass(hWnd); ;
+            SrcWndProc = FSubClass(hWnd);
             DoHook = true;
             return retVal;
         }
@@ -2070,7 +2062,6 @@ namespace PowerCam
             const uint WM_ECODER_CHANGEWHITEBOARD = 32779;
             const uint WM_ECODER_F12KEY = 32780;
 
-            IntPtr ReturnValue = IntPtr.Zero;
             switch (uMsg)
             {
                 // The volume from wParam is stored for LowVolDetect.
@@ -2160,7 +2151,7 @@ namespace PowerCam
                     // Messages that are not handled go to the original window procedure.
                     return WinApi.CallWindowProc(Global.SrcWndProc, hWnd, uMsg, wParam, lParam);
             }
-            return ReturnValue;
+            return IntPtr.Zero;
         }
 
         #region VIP

@@ -78,7 +78,7 @@ namespace PowerCam {
 
             // Outside PPT recording, or with a nonzero area mode, the labels are not filled in or
             // laid out.
-            if (Global.Recorder != "PPT" && (int)Global.RecAreaMode != 0) {
+            if (Global.Recorder != "PPT" && Global.RecAreaMode != RecMode.FullScreen) {
                 return;
             }
 
@@ -158,8 +158,8 @@ namespace PowerCam {
 
             // For example, 1920/1080 ≈ 1.78 and 1024/768 ≈ 1.33, so the tip is shown. The floats
             // are compared exactly.
-            _currRate = (float)_currWidth / (float)_currHeight;
-            _rcmdRate = (float)_rcmdWidth / (float)_rcmdHeight;
+            _currRate = (float)_currWidth / _currHeight;
+            _rcmdRate = (float)_rcmdWidth / _rcmdHeight;
 
             // 比例不同才需要顯示Tip
             if ((_currRate != _rcmdRate)) {

@@ -302,9 +302,7 @@ namespace PowerCamPPT
                     // up to this slide even if recording ends abruptly.
                     PowerCam.Global.Fsp.Duration = keyFramePos;
                     PowerCam.Global.Fsp.Save("");
-                    PowerCam.FspIndex fspx;
-                    fspx = new PowerCam.FspIndex(CurrSldTitle, keyFramePos, DateTime.Now.ToString(), "", "");
-                    PowerCam.Global.Fsp.IndexList.Add(fspx);
+                    PowerCam.Global.Fsp.IndexList.Add(new PowerCam.FspIndex(CurrSldTitle, keyFramePos, DateTime.Now.ToString(), "", ""));
                 }
             }
             // Stamped on every handled slide change, whether or not a key frame was added, so the
@@ -590,9 +588,7 @@ namespace PowerCamPPT
 
         public stdole.IPictureDisp GetImage(IRibbonControl control)
         {
-            stdole.IPictureDisp theImg;
-            theImg = PictureConverter.ImageToIPicture(SymeRex.Properties.Resources.Rec.ToBitmap());
-            return theImg;
+            return PictureConverter.ImageToIPicture(SymeRex.Properties.Resources.Rec.ToBitmap());
         }
 
         public void Ribbon_onLoad(Office.IRibbonUI ribbon)
@@ -789,9 +785,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue editing?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue editing?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -823,9 +817,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue advanced editing?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue advanced editing?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -859,9 +851,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue uploading?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue uploading?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -888,9 +878,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue compressing?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue compressing?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -917,11 +905,9 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
                 // Unlike the other commands, this prompt is localized and uses Yes/No, so the
                 // check is for No instead of Cancel.
-                dlgx = MessageBox.Show(PowerCam.Lang.GetResource("frmPPT", "msgContinuePreview", "Continue previewing?"), PowerCam.Global.MsgTitle, MessageBoxButtons.YesNo);
-                if (dlgx == DialogResult.No)
+                if (MessageBox.Show(PowerCam.Lang.GetResource("frmPPT", "msgContinuePreview", "Continue previewing?"), PowerCam.Global.MsgTitle, MessageBoxButtons.YesNo) == DialogResult.No)
                 {
                     return;
                 }
@@ -968,9 +954,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue opening configure?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue opening configure?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1006,9 +990,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue publishing to Flash format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue publishing to Flash format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1061,9 +1043,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue publishing to WMV format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue publishing to WMV format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1104,9 +1084,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue publishing to MP4 format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue publishing to MP4 format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1121,13 +1099,13 @@ namespace PowerCamPPT
             // Integer division runs before the multiply, so the budget is rounded down per unit of
             // length first. For example, 1932735283 / 600000 = 3221, and times 8 that is 25768.
             // Media of no length sets no budget.
-            mp4MaxSize = videoLen != 0 ? 1932735283 / videoLen * 8 : int.MaxValue;
+            mp4MaxSize = videoLen != 0 ? PowerCam.Global.MAX_EXPORT_MP4_SIZE / videoLen * 8 : int.MaxValue;
 
             int vSize;
             // The frame-size estimate grows with pixel count, so 1024x768 gives (int)(0.00153 *
             // 786432) = 1203. The check blocks export only when this exceeds the length-based
             // budget.
-            vSize = (int)(0.00153 * width * height);
+            vSize = (int)(PowerCam.Global.DEFAULT_QUALITY_BITRATE_FACTOR * width * height);
             if (vSize > mp4MaxSize)
             {
                 MessageBox.Show(PowerCam.Lang.GetResource("frmExportMp4", "msgMp4TooBig", ""), PowerCam.Global.MsgTitle);
@@ -1156,9 +1134,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue publishing to Web format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue publishing to Web format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1185,9 +1161,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue publishing to MP3 format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue publishing to MP3 format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1219,9 +1193,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue publishing to SCORM 1.2 format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue publishing to SCORM 1.2 format?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1253,9 +1225,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue publishing to Zip file?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue publishing to Zip file?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1287,9 +1257,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue uploading to YouTube?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue uploading to YouTube?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1338,9 +1306,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue opening configure?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue opening configure?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1364,9 +1330,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue opening template settings?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue opening template settings?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1395,9 +1359,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue opening background music settings?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue opening background music settings?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -1586,9 +1548,7 @@ namespace PowerCamPPT
             }
             if (restored)
             {
-                DialogResult dlgx;
-                dlgx = MessageBox.Show("Continue Recording?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel);
-                if (dlgx == DialogResult.Cancel)
+                if (MessageBox.Show("Continue Recording?", PowerCam.Global.MsgTitle, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     return false;
                 }
@@ -1688,11 +1648,9 @@ namespace PowerCamPPT
                 // Back-dating by 3000 ticks puts the start outside the 2000-tick skip window, so
                 // the first slide change after recording starts always adds a new index entry.
                 tSkipIndex = System.Environment.TickCount - 3000;
-                PowerCam.FspIndex fsp;
                 // The first index entry uses the start position returned by the encoder for the
                 // slide on screen when recording began.
-                fsp = new PowerCam.FspIndex(CurrSldTitle, curPos, DateTime.Now.ToString(), "", "");
-                PowerCam.Global.Fsp.IndexList.Add(fsp);
+                PowerCam.Global.Fsp.IndexList.Add(new PowerCam.FspIndex(CurrSldTitle, curPos, DateTime.Now.ToString(), "", ""));
 
                 return true;
             }
@@ -1725,10 +1683,8 @@ namespace PowerCamPPT
                 {
                     titleTxt = slide.Shapes.Title.TextFrame.TextRange.Text;
                 }
-                PowerCam.FspIndex fspx;
-                fspx = new PowerCam.FspIndex(titleTxt, -1, DateTime.Now.ToString(), "", "");
                 // Pos -1 marks entries that have no recorded position yet.
-                PowerCam.Global.Fsp.IndexList.Add(fspx);
+                PowerCam.Global.Fsp.IndexList.Add(new PowerCam.FspIndex(titleTxt, -1, DateTime.Now.ToString(), "", ""));
             }
         }
 
@@ -1787,10 +1743,7 @@ namespace PowerCamPPT
             // editing" side of the check below.
             if (lastTime == "")
             {
-                DateTime timeB;
-                timeB = DateTime.Now;
-                DateTime time0 = timeB.AddSeconds(-10);
-                lastTime = time0.ToString("yyyy/M/d HH:mm:ss");
+                lastTime = DateTime.Now.AddSeconds(-10).ToString("yyyy/M/d HH:mm:ss");
             }
             if (!DateTime.TryParse(lastTime, out dtx))
             {
@@ -1931,12 +1884,10 @@ namespace PowerCamPPT
 
         private int RgbToInt(byte R, byte G, byte B)
         {
-            int theColor;
             // Packs the channels with red in the low byte and blue in the high byte, which is the
             // order Office's RGB property uses. Red (255,0,0) gives 255, green gives 65280, blue
             // gives 16711680 and yellow (255,255,0) gives 65535.
-            theColor = R + G * 256 + B * 65536;
-            return theColor;
+            return R + G * 256 + B * 65536;
         }
     }
 }

@@ -32,8 +32,8 @@ namespace SymeRex
             this.InitializeComponent();
             int hdc = SymeRex.frmRecStatus.GetWindowDC(SymeRex.frmRecStatus.GetDesktopWindow());
             // Screen size in pixels, used below to place the form.
-            int screenWidth = SymeRex.frmRecStatus.GetDeviceCaps(hdc, 8);
-            int screenHeight = SymeRex.frmRecStatus.GetDeviceCaps(hdc, 10);
+            int screenWidth = SymeRex.frmRecStatus.GetDeviceCaps(hdc, PowerCam.WinApi.HORZRES);
+            int screenHeight = SymeRex.frmRecStatus.GetDeviceCaps(hdc, PowerCam.WinApi.VERTRES);
             SymeRex.frmRecStatus.ReleaseDC(SymeRex.frmRecStatus.GetDesktopWindow(), hdc);
             base.WindowState = FormWindowState.Normal;
             this.BackColor = Color.White;
