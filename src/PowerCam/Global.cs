@@ -371,18 +371,18 @@ namespace PowerCam
             {
                 return false;
             }
-            System.Diagnostics.ProcessStartInfo _ProcessStartInfo = new System.Diagnostics.ProcessStartInfo();
-            _ProcessStartInfo.FileName = "attrib.exe";
-            _ProcessStartInfo.UseShellExecute = true;
-            _ProcessStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+            System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
+            startInfo.FileName = "attrib.exe";
+            startInfo.UseShellExecute = true;
+            startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             // The read-only flag is cleared on every file and folder under the project folder. Any
             // failure to start attrib is ignored, and true is returned once the folder exists.
-            _ProcessStartInfo.Arguments = "-R \"" + folderPath + "\\*\" /S /D";
+            startInfo.Arguments = "-R \"" + folderPath + "\\*\" /S /D";
             try
             {
-                using (System.Diagnostics.Process _Process = System.Diagnostics.Process.Start(_ProcessStartInfo))
+                using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo))
                 {
-                    _Process.WaitForExit();
+                    process.WaitForExit();
                 }
             }
             catch { }
@@ -391,16 +391,16 @@ namespace PowerCam
 
         public static void RegisterEcmPath(string strEcmPath)
         {
-            System.Diagnostics.ProcessStartInfo _ProcessStartInfo = new System.Diagnostics.ProcessStartInfo();
-            _ProcessStartInfo.FileName = AppPath + "\\EverCam.exe";
-            _ProcessStartInfo.UseShellExecute = true;
-            _ProcessStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-            _ProcessStartInfo.Arguments = "-regpath \"" + strEcmPath + "\"";
+            System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
+            startInfo.FileName = AppPath + "\\EverCam.exe";
+            startInfo.UseShellExecute = true;
+            startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+            startInfo.Arguments = "-regpath \"" + strEcmPath + "\"";
             try
             {
-                using (System.Diagnostics.Process _Process = System.Diagnostics.Process.Start(_ProcessStartInfo))
+                using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo))
                 {
-                    _Process.WaitForExit();
+                    process.WaitForExit();
                 }
             }
             catch { }

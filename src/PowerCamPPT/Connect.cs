@@ -921,18 +921,18 @@ namespace PowerCamPPT
                 return;
             }
 
-            ProcessStartInfo px;
-            px = new ProcessStartInfo();
-            px.FileName = PowerCam.Global.AppPath + "\\fsPreviewer.exe";
-            px.WindowStyle = ProcessWindowStyle.Normal;
-            px.Arguments = "\"" + PowerCam.Global.ProjectFolder + "\\index.html\"";
+            ProcessStartInfo startInfo;
+            startInfo = new ProcessStartInfo();
+            startInfo.FileName = PowerCam.Global.AppPath + "\\fsPreviewer.exe";
+            startInfo.WindowStyle = ProcessWindowStyle.Normal;
+            startInfo.Arguments = "\"" + PowerCam.Global.ProjectFolder + "\\index.html\"";
             try
             {
-                using (Process exep = Process.Start(px))
+                using (Process previewer = Process.Start(startInfo))
                 {
                     // A zero timeout returns at once; the previewer keeps running on its own after
                     // the handle is disposed.
-                    exep.WaitForExit(0);
+                    previewer.WaitForExit(0);
                 }
             }
             catch
@@ -1801,10 +1801,10 @@ namespace PowerCamPPT
         {
             try
             {
-                TextWriter Tex;
-                Tex = new StreamWriter("c:\\temp\\powercam.txt", true, Encoding.UTF8);
-                Tex.WriteLine(buf);
-                Tex.Close();
+                TextWriter writer;
+                writer = new StreamWriter("c:\\temp\\powercam.txt", true, Encoding.UTF8);
+                writer.WriteLine(buf);
+                writer.Close();
             }
             catch
             {
